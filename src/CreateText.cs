@@ -1,0 +1,48 @@
+using System.IO;
+using UnityEngine;
+
+public static class CreateText
+{
+
+    static void PlayerData(PlayerData gameData)
+    {
+
+        //創建文件夾
+        CreateDirectory(Application.persistentDataPath + "/Data");
+
+        //創建存檔
+        string fileName = Application.persistentDataPath + "/Data/PlayerData.json";
+
+        string serializedString = JsonUtility.ToJson(gameData);
+
+        WriteText(fileName, serializedString);
+    }
+
+    public static void NewGameData()
+    {
+        // A new save has gold 0 and two stage flags, both false.
+        bool[] sc = new bool[2];
+
+        PlayerData(new PlayerData(0, sc));
+    }
+
+    public static void CreateDirectory(string fileName)
+    {
+        //文件夾存在 返回
+        if (Directory.Exists(fileName))
+        {
+            return;
+        }
+        Directory.CreateDirectory(fileName);
+    }
+
+    public static void WriteText(string fileName, string serializedString)
+    {
+        // CreateText replaces any existing file.
+        StreamWriter writer = File.CreateText(fileName);
+        writer.Write(serializedString);
+        //Close streamWriter
+        writer.Dispose();
+        writer.Close();
+    }
+}

@@ -1,0 +1,60 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScreenFader : MonoBehaviour
+{
+    public Image Fader;
+
+    /// <summary>
+    /// Starts from opaque black. true fades toward white, false fades to transparent.
+    /// </summary>
+    public virtual void FaderOn(bool state, float duration)
+    {
+        if (Fader != null)
+        {
+            Fader.gameObject.SetActive(true);
+            //黑
+            Color c = new Color(0f, 0f, 0f, 1f);
+            Fader.color = c;
+
+            if (state)
+            {
+                //再白
+                StartCoroutine(FadeImage(Fader, duration, new Color(255f, 255f, 255f, 1f)));
+            }
+            else
+            {
+                //白->黑
+                StartCoroutine(FadeImage(Fader, duration, new Color(0, 0, 0, 0)));
+            }
+
+        }
+    }
+
+    public static IEnumerator FadeImage(Image target, float duration, Color color)
+    {
+        if (target == null)
+        {
+            yield break;
+        }
+        
+        //白->黑->脚本关闭
+        float alpha = target.color.a;
+        // t rises by deltaTime/duration, so the fade lasts about duration seconds.
+        for (float t = 0f; t < 1; t += Time.deltaTime / duration)
+        {
+            // Stops quietly if the image is destroyed mid-fade.
+            if (target == null)
+            {
+                yield break;
+            }
+            Color newColor = new Color(color.r, color.g, color.b, Mathf.SmoothStep(alpha, color.a, t));
+            target.color = newColor;
+            yield return null;
+        }
+        // Finish on the exact target colour, then hide the fader.
+        target.color = color;
+        target.gameObject.SetActive(false);
+    }
+}
