@@ -17,7 +17,7 @@ public class Shoot : MonoBehaviour
     /// with spacing 10 at aim 0 gives -10, 0, 10. An even count of 4 gives -10, 0, 10, 20, because
     /// of integer division.
     /// </summary>
-    public void StartShoot(int gun, bool isFacingRight, GameObject Target)
+    public void StartShoot(int gun, bool isFacingRight = true, GameObject Target = null)
     {
         int ShootAngle = GetShootAngle(guns[gun].ShootAngle, guns[gun].shootAngleType, isFacingRight, Target);
 
