@@ -22,7 +22,7 @@ public class Damager : OverlapArea2D {
             {
                 if (meleeAttack)
                 {
-                    if (unitsList.Contains(m_LastHit)) return;
+                    if (unitsList.Contains(m_LastHit)) continue;
 
                     unitsList.Add(m_LastHit);
 

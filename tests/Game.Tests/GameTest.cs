@@ -6,10 +6,12 @@ using Xunit;
 
 /// <summary>
 /// One engine world: each test starts it over, builds what it needs the way the scene and its
-/// prefabs would, and steps frames of 1/60 s.
+/// prefabs would, holds keys and steps frames of 1/60 s.
 /// </summary>
 public abstract class GameTest
 {
+    protected const float Frame = 1f / 60f;
+
     protected GameTest()
     {
         Engine.Reset();
@@ -22,7 +24,30 @@ public abstract class GameTest
     {
         for (int i = 0; i < Mathf.Round(seconds * 60); i++)
         {
-            Engine.Step(1f / 60f);
+            Engine.Step(Frame);
         }
     }
+
+    protected static void Hold(float seconds, params KeyCode[] keys)
+    {
+        Input.Hold(keys);
+        Step(seconds);
+    }
+
+    /// <summary>
+    /// Loads the stage with the player standing at x on the first section's ground.
+    /// </summary>
+    protected static PlayerControl Play(int character = 0, float x = -4)
+    {
+        TempData.SetCheckPoint(0, x, 0);
+        TempData.SetCharacterID(character);
+        StageScene.Load();
+        Step(1.1f);
+        return Stage.levelManager.player.GetComponent<PlayerControl>();
+    }
+
+    protected static System.Collections.Generic.List<string> Triggers(Component c) => c.GetComponent<Animator>().triggers;
+
+    // The AI's animator enters its decision state.
+    protected static void Decide(AI ai) => new AIAutoDecision().OnStateEnter(ai.GetComponent<Animator>(), default, 0);
 }
