@@ -87,13 +87,13 @@ public class CameraController : MonoBehaviour
 
     void GetLevelBounds()
     {
-        // The first zone that holds the target wins. A null entry ends the scan, and the previous
-        // bounds stay in use.
+        // The first zone that holds the target wins. A null entry, a zone of a removed section,
+        // is passed over; with no zone found, the previous bounds stay in use.
         foreach (var cameraTrigger in cameraTriggers)
         {
             if (cameraTrigger == null)
             {
-                return;
+                continue;
             }
 
             float sizeX = cameraTrigger.GetComponent<BoxCollider2D>().size.x;
