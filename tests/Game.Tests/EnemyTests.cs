@@ -6,21 +6,6 @@ using Object = UnityEngine.Object;
 
 public class EnemyTests : GameTest
 {
-    static T Enemy<T>(float x, float y = 0, int health = 40) where T : AI, new() => StageScene.Enemy<T>(typeof(T).Name, null, x, y, health);
-
-    static GameObject Point(float x, float y = 0) => StageScene.Node("Point", null, x, y);
-
-    static Transform[] Points(params float[] xy) => Enumerable.Range(0, xy.Length / 2).Select(i => Point(xy[2 * i], xy[2 * i + 1]).transform).ToArray();
-
-    // The directions, in whole degrees, of the bullets that the action fires.
-    static int[] Fired(Action shoot)
-    {
-        var before = Object.FindObjectsOfType<Destroyer>();
-        shoot();
-        return Object.FindObjectsOfType<Destroyer>().Except(before).Select(d => d.GetComponent<Rigidbody2D>().velocity)
-            .Select(v => (int)Math.Round(Math.Atan2(Math.Round(v.y, 3) + 0.0, v.x) * 180 / Math.PI)).OrderBy(a => a).ToArray();
-    }
-
     [Fact]
     public void EnemyDeathTurnsOffItsBodyAndDamagerAndDropsAnItem()
     {

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +46,21 @@ public abstract class GameTest
         StageScene.Load();
         Step(1.1f);
         return Stage.levelManager.player.GetComponent<PlayerControl>();
+    }
+
+    protected static T Enemy<T>(float x, float y = 0, int health = 40) where T : AI, new() => StageScene.Enemy<T>(typeof(T).Name, null, x, y, health);
+
+    protected static GameObject Point(float x, float y = 0) => StageScene.Node("Point", null, x, y);
+
+    protected static Transform[] Points(params float[] xy) => Enumerable.Range(0, xy.Length / 2).Select(i => Point(xy[2 * i], xy[2 * i + 1]).transform).ToArray();
+
+    // The directions, in whole degrees, of the bullets that the action fires.
+    protected static int[] Fired(Action shoot)
+    {
+        var before = UnityEngine.Object.FindObjectsOfType<Destroyer>();
+        shoot();
+        return UnityEngine.Object.FindObjectsOfType<Destroyer>().Except(before).Select(d => d.GetComponent<Rigidbody2D>().velocity)
+            .Select(v => (int)Math.Round(Math.Atan2(Math.Round(v.y, 3) + 0.0, v.x) * 180 / Math.PI)).OrderBy(a => a).ToArray();
     }
 
     protected static System.Collections.Generic.List<string> Triggers(Component c) => c.GetComponent<Animator>().triggers;
