@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in from.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (!f.IsInitOnly && !f.IsNotSerialized && f.DeclaringType != typeof(Object)) f.SetValue(to, CopyValue(f.GetValue(from), map));
+                if (!f.IsInitOnly && f.DeclaringType != typeof(Object)) f.SetValue(to, CopyValue(f.GetValue(from), map));
             }
         }
 
@@ -94,7 +94,7 @@ namespace UnityEngine
                     return newList;
             }
             Type type = value.GetType();
-            if (type.IsValueType || !type.Attributes.HasFlag(TypeAttributes.Serializable) || type.Assembly == typeof(object).Assembly) return value;
+            if (type.IsValueType || !type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(object).Assembly) return value;
             object newObject = RuntimeHelpers.GetUninitializedObject(type);
             CopyFields(value, newObject, map);
             return newObject;
@@ -202,7 +202,6 @@ namespace UnityEngine
 
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
-        public string tag => owner.tag;
 
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();

@@ -142,6 +142,13 @@ public class EnemyTests : GameTest
         Assert.Equal(16, far.transform.position.x);
         Step(1);
         Assert.InRange(near.transform.position.x, 9.5f, 10.5f);
+
+        // Beyond 25 units of the player it stops, though the camera stays near.
+        Stage.levelManager.player.transform.position = new Vector3(-30, 0, 0);
+        Decide(near);
+        float x = near.transform.position.x;
+        Step(0.5f);
+        Assert.Equal(x, near.transform.position.x);
     }
 
     [Fact]
