@@ -122,7 +122,6 @@ namespace UnityEngine.UI
     {
         public string text;
     }
-
 }
 
 namespace UnityEngine.Tilemaps
