@@ -64,9 +64,23 @@ namespace UnityEngine
         }
     }
 
-    public class SpriteRenderer : Component
+    /// <summary>
+    /// Reading material gives this renderer its own copy of sharedMaterial, as the engine does.
+    /// </summary>
+    public class Renderer : Component
     {
-        public Material material = new Material("Sprites-Default");
+        public Material sharedMaterial = new Material("Sprites-Default");
+        Material own;
+
+        public Material material
+        {
+            get => own == sharedMaterial ? own : own = sharedMaterial = new Material(sharedMaterial.name) { color = sharedMaterial.color };
+            set => sharedMaterial = value;
+        }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
     }
 
     public class Sprite : Object
@@ -126,8 +140,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Tilemaps
 {
-    public class TilemapRenderer : Component
+    public class TilemapRenderer : Renderer
     {
-        public Material material = new Material("Sprites-Default");
     }
 }

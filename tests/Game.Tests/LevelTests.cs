@@ -351,13 +351,21 @@ public class LevelTests : GameTest
     [Fact]
     public void SpriteAndTilemapColourTintTheirMaterial()
     {
-        GameObject node = new GameObject("Tinted");
-        SpriteRenderer sprite = node.AddComponent<SpriteRenderer>();
-        TilemapRenderer tilemap = node.AddComponent<TilemapRenderer>();
-        SpriteFlicker.SpriteColor(sprite, new Color32(255, 0, 0, 255));
-        SpriteFlicker.TilemapColor(tilemap, new Color32(0, 0, 255, 128));
-        Assert.Equal((1f, 0f), (sprite.material.color.r, sprite.material.color.b));
-        Assert.Equal((0f, 1f), (tilemap.material.color.r, tilemap.material.color.b));
-        Assert.Equal(128 / 255f, tilemap.material.color.a, 3);
+        GameObject prefab = Engine.Prefab("Tinted");
+        prefab.AddComponent<SpriteRenderer>();
+        prefab.AddComponent<TilemapRenderer>();
+        GameObject tinted = Object.Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity);
+        GameObject other = Object.Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity);
+        SpriteFlicker.SpriteColor(tinted.GetComponent<SpriteRenderer>(), new Color32(255, 0, 0, 255));
+        SpriteFlicker.TilemapColor(tinted.GetComponent<TilemapRenderer>(), new Color32(0, 0, 255, 128));
+        Color sprite = tinted.GetComponent<SpriteRenderer>().material.color;
+        Color tilemap = tinted.GetComponent<TilemapRenderer>().material.color;
+        Assert.Equal((1f, 0f, 0f, 1f), (tilemap.b, tilemap.r, sprite.b, sprite.r));
+        Assert.Equal(128 / 255f, tilemap.a, 3);
+        foreach (GameObject untouched in new[] { other, prefab })
+        {
+            Assert.Equal(Color.white, untouched.GetComponent<SpriteRenderer>().material.color);
+            Assert.Equal(Color.white, untouched.GetComponent<TilemapRenderer>().material.color);
+        }
     }
 }
