@@ -74,7 +74,15 @@ namespace UnityEngine
 
         public Material material
         {
-            get => own == sharedMaterial ? own : own = sharedMaterial = new Material(sharedMaterial.name) { color = sharedMaterial.color };
+            get
+            {
+                if (own != sharedMaterial)
+                {
+                    own = new Material(sharedMaterial.name) { color = sharedMaterial.color };
+                    sharedMaterial = own;
+                }
+                return own;
+            }
             set => sharedMaterial = value;
         }
     }
