@@ -35,6 +35,8 @@ public class AIDeath13 : AI
 	public override void Update()
 	{
 		base.Update();
+		// A dead boss neither shoots nor spawns clouds.
+		if (death) return;
 		AttackTimer2();
 		// The base shot fires in every phase whenever timer 0 runs out.
 		if (attackTimer[0] == 0) { attackTimer[0] = attackSpeed[0]; Shoot(0, AlertTarget); }

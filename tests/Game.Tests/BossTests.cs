@@ -256,5 +256,10 @@ public class BossTests : GameTest
         Assert.Equal(new[] { "Death" }, Triggers(death13.parts[1]));
         Assert.Equal(new[] { "Action" }, Triggers(death13.cloudBoss));
         Assert.Equal(new Vector3(-5, 12, 0), GameObject.Find("Cloud(Clone)").transform.position);
+
+        Object.Destroy(GameObject.Find("Cloud(Clone)"));
+        death13.Damage(40);
+        Assert.Empty(Fired(() => Step(3)));
+        Assert.Null(GameObject.Find("Cloud(Clone)"));
     }
 }
