@@ -12,7 +12,7 @@ public class AIPatrolKoukerQ : AIPatrol
 		if (StartingCondition()) moving = true;
 		else moving = false;
 		// A faller drops when the target is below it, within 10 units down and 2 across.
-		if (Faller && DistanceX(AlertTarget.transform.position) < 2 && AlertTarget.transform.position.y - transform.position.y < 0 && AlertTarget.transform.position.y - transform.position.y > -10)
+		if (Faller && !isFalling && DistanceX(AlertTarget.transform.position) < 2 && AlertTarget.transform.position.y - transform.position.y < 0 && AlertTarget.transform.position.y - transform.position.y > -10)
 		{
 			SetTriggerAttack();
 			v2 = new Vector2(transform.position.x, transform.position.y - 20.0f);
@@ -31,8 +31,8 @@ public class AIPatrolKoukerQ : AIPatrol
 				Destroy(gameObject);
 			}
 		}
-		// Patrol still runs when not falling if moving is set.
-		if (moving)
+		// Patrol runs only when not falling, if moving is set.
+		else if (moving)
 		{
 			Patrol(true);
 		}

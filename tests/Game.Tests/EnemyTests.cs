@@ -177,7 +177,9 @@ public class EnemyTests : GameTest
         Step(Frame);
         Decide(faller);
         Assert.Equal(new[] { "Attack" }, Triggers(faller));
-        Step(1.3f);
+        Step(1);
+        Assert.Equal(-10, faller.transform.position.y, 2);
+        Step(0.3f);
         Assert.True(faller == null);
     }
 
