@@ -21,7 +21,7 @@ public class ScreenFader : MonoBehaviour
             if (state)
             {
                 //再白
-                StartCoroutine(FadeImage(Fader, duration, new Color(255f, 255f, 255f, 1f)));
+                StartCoroutine(FadeImage(Fader, duration, new Color(1f, 1f, 1f, 1f)));
             }
             else
             {
@@ -40,7 +40,7 @@ public class ScreenFader : MonoBehaviour
         }
         
         //白->黑->脚本关闭
-        float alpha = target.color.a;
+        Color from = target.color;
         // t rises by deltaTime/duration, so the fade lasts about duration seconds.
         for (float t = 0f; t < 1; t += Time.deltaTime / duration)
         {
@@ -49,7 +49,8 @@ public class ScreenFader : MonoBehaviour
             {
                 yield break;
             }
-            Color newColor = new Color(color.r, color.g, color.b, Mathf.SmoothStep(alpha, color.a, t));
+            // Every channel eases from the starting colour toward the target.
+            Color newColor = new Color(Mathf.SmoothStep(from.r, color.r, t), Mathf.SmoothStep(from.g, color.g, t), Mathf.SmoothStep(from.b, color.b, t), Mathf.SmoothStep(from.a, color.a, t));
             target.color = newColor;
             yield return null;
         }

@@ -298,8 +298,10 @@ public class LevelTests : GameTest
         Assert.False(image.gameObject.activeSelf);
 
         fader.FaderOn(true, 1);
-        Step(1.1f);
-        Assert.Equal(255, image.color.r);
+        Step(0.5f);
+        Assert.InRange(image.color.r, 0.1f, 0.9f);
+        Step(0.6f);
+        Assert.Equal(1, image.color.r);
         Assert.False(image.gameObject.activeSelf);
     }
 
