@@ -48,7 +48,7 @@ public static class Raycast
 
             RaycastHit2D hit = SetRaycast(rayOriginPoint, rayDirection, Distance, TargetLayerMask, color, true);
 
-            if ((bool)hit)
+            if (hit)
             {
                 // Assumes the hit collider has a rigidbody.
                 return hit.rigidbody.gameObject;

@@ -125,12 +125,12 @@ public class Shoot : MonoBehaviour
 
     float IntToPI(int shootAngle)
     {
-        return (shootAngle / 180f) * 3.1415927f;
+        return (shootAngle / 180f) * Mathf.PI;
     }
 
     float IntToCos(int shootAngle)
     {
-        return Mathf.Cos((shootAngle / 180f) * 3.1415927f);
+        return Mathf.Cos((shootAngle / 180f) * Mathf.PI);
     }
 
 } [System.Serializable]

@@ -76,7 +76,7 @@ public class Unit : MonoBehaviour {
 		animator.SetTrigger("Idle");
 	}
 	protected void SetFloatMove(int i) {
-		animator.SetFloat("Move", Mathf.Abs(i + 0f));
+		animator.SetFloat("Move", Mathf.Abs(i));
 	}
 	protected void SetTriggerMove(){
 		animator.SetTrigger("Move");
