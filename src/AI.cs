@@ -133,12 +133,12 @@ public class AI : Unit
 	{
 		// Starts only within 14 by 9 units of the camera and within startingRange (25) of the
 		// player.
-		bool _tempX = DistanceX(MainCamera.transform.position) < 14;
-		bool _tempY = DistanceY(MainCamera.transform.position) < 9;
+		bool nearCameraX = DistanceX(MainCamera.transform.position) < 14;
+		bool nearCameraY = DistanceY(MainCamera.transform.position) < 9;
 
-		bool _temp = DistanceXY(AlertTarget.transform.position) < startingRange;
+		bool nearPlayer = DistanceXY(AlertTarget.transform.position) < startingRange;
 
-		return _tempX & _tempY & _temp;
+		return nearCameraX & nearCameraY & nearPlayer;
 	}
 
 

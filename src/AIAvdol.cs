@@ -211,11 +211,11 @@ public class AIAvdol : AI
 
 	void StartFireRing()
 	{
-		float _0 = Mathf.Abs(transform.position.x - EdgePoint[0].transform.position.x);
-		float _3 = Mathf.Abs(transform.position.x - EdgePoint[1].transform.position.x);
+		float toLeftEdge = Mathf.Abs(transform.position.x - EdgePoint[0].transform.position.x);
+		float toRightEdge = Mathf.Abs(transform.position.x - EdgePoint[1].transform.position.x);
 
 		// True when the boss is farther from the left edge than from the right.
-		initLeft = _0 > _3;
+		initLeft = toLeftEdge > toRightEdge;
 
 		LookAtVector2(EdgePoint[2].transform.position);
 

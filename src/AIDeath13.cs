@@ -69,9 +69,9 @@ public class AIDeath13 : AI
 				sickle.SetActive(false);
 				// Start the phase 2 loop at whichever side point, 1 or 4, is horizontally nearer;
 				// ties go to 4.
-				float nearA = Mathf.Abs(transform.position.x - state2Points[1].transform.position.x);
-				float nearE = Mathf.Abs(transform.position.x - state2Points[4].transform.position.x);
-				if (nearA < nearE) state2Step = 1;
+				float toPoint1 = Mathf.Abs(transform.position.x - state2Points[1].transform.position.x);
+				float toPoint4 = Mathf.Abs(transform.position.x - state2Points[4].transform.position.x);
+				if (toPoint1 < toPoint4) state2Step = 1;
 				else state2Step = 4;
 				currentState = 2;
 			}
@@ -84,9 +84,9 @@ public class AIDeath13 : AI
 				cloudBoss.SetTrigger("Action");
 				// The phase 2 bullet still in flight is removed when phase 3 begins.
 				Destroy(flyingBullet0);
-				float nearA = Mathf.Abs(transform.position.x - state3Points[1].transform.position.x);
-				float nearE = Mathf.Abs(transform.position.x - state3Points[4].transform.position.x);
-				if (nearA < nearE) state3Step = 1;
+				float toPoint1 = Mathf.Abs(transform.position.x - state3Points[1].transform.position.x);
+				float toPoint4 = Mathf.Abs(transform.position.x - state3Points[4].transform.position.x);
+				if (toPoint1 < toPoint4) state3Step = 1;
 				else state3Step = 4;
 				currentState = 3;
 			}

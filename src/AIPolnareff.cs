@@ -118,19 +118,19 @@ public class AIPolnareff : AI
     /// </summary>
     void MoveStart()
     {
-        float m;
+        float dashX;
 
         if (((AlertTarget.transform.position.x - transform.position.x) > 0) == isFacingRight)
         {
-            m = isFacingRight ? AlertTarget.transform.position.x + 3 : AlertTarget.transform.position.x - 3;
+            dashX = isFacingRight ? AlertTarget.transform.position.x + 3 : AlertTarget.transform.position.x - 3;
         }
         else
         {
-            m = isFacingRight ? transform.position.x + 3 : transform.position.x - 3;
+            dashX = isFacingRight ? transform.position.x + 3 : transform.position.x - 3;
         }
 
-        m = Mathf.Clamp(m, EdgePoint[0].transform.position.x, EdgePoint[1].transform.position.x);
-        v2 = new Vector2(m, transform.position.y);
+        dashX = Mathf.Clamp(dashX, EdgePoint[0].transform.position.x, EdgePoint[1].transform.position.x);
+        v2 = new Vector2(dashX, transform.position.y);
 
         moving = true;
 

@@ -84,8 +84,8 @@ public class Shoot : MonoBehaviour
             soundManager.PlaySE(guns[gun].BulletAudio, gameObject.transform.position, false);
         }
 
-        float m_x = 0;
-        float m_y = 0;
+        float rotationY = 0;
+        float rotationZ = 0;
 
         // FreezeYZ leaves the bullet unrotated. FreezeZ only flips leftward bullets around Y.
         // Otherwise the bullet also tilts by the angle, mirrored when flipped: angle 150 flips 180
@@ -94,25 +94,25 @@ public class Shoot : MonoBehaviour
         {
             if (guns[gun].FreezeZ)
             {
-                if (IntToCos(angle) >= 0) m_x = 0;
-                else m_x = 180;
+                if (IntToCos(angle) >= 0) rotationY = 0;
+                else rotationY = 180;
             }
             else
             {
                 if (IntToCos(angle) >= 0)
                 {
-                    m_x = 0;
-                    m_y = angle;
+                    rotationY = 0;
+                    rotationZ = angle;
                 }
                 else
                 {
-                    m_x = 180;
-                    m_y = 180 - angle;
+                    rotationY = 180;
+                    rotationZ = 180 - angle;
                 }
             }
         }
 
-        Rigidbody2D Bullet_Ins = Instantiate(guns[gun].Bullet, guns[gun].ShootPoint.position, Quaternion.Euler(new Vector3(0, m_x, m_y)));
+        Rigidbody2D Bullet_Ins = Instantiate(guns[gun].Bullet, guns[gun].ShootPoint.position, Quaternion.Euler(new Vector3(0, rotationY, rotationZ)));
 
         float radian = IntToPI(angle);
 

@@ -33,7 +33,7 @@ public class SpriteFlicker : MonoBehaviour
     /// <summary>
     /// Same timing as FlickerSpriteRenderer, applied to a tilemap renderer.
     /// </summary>
-    public static IEnumerator FlickerTilemapRenderer(TilemapRenderer spriteRenderer, float flickerDuration)
+    public static IEnumerator FlickerTilemapRenderer(TilemapRenderer tilemapRenderer, float flickerDuration)
     {
         float flickerStop = Time.time + flickerDuration;
 
@@ -42,15 +42,15 @@ public class SpriteFlicker : MonoBehaviour
         Material materialDefault = Resources.Load<Material>("Material/Default");
         while (Time.time < flickerStop)
         {
-            spriteRenderer.material = whiteDefault;
+            tilemapRenderer.material = whiteDefault;
 
             yield return new WaitForSeconds(0.05f);
 
-            spriteRenderer.material = materialDefault;
+            tilemapRenderer.material = materialDefault;
 
             yield return new WaitForSeconds(0.05f);
         }
-        spriteRenderer.material = materialDefault;
+        tilemapRenderer.material = materialDefault;
     }
 
     public static void SpriteColor(SpriteRenderer spriteRenderer, Color32 c)
@@ -59,9 +59,9 @@ public class SpriteFlicker : MonoBehaviour
         spriteRenderer.material.color = c;
     }
 
-    public static void TilemapColor(TilemapRenderer spriteRenderer, Color32 c)
+    public static void TilemapColor(TilemapRenderer tilemapRenderer, Color32 c)
     {
-        spriteRenderer.material.color = c;
+        tilemapRenderer.material.color = c;
     }
 
 }
