@@ -17,7 +17,7 @@ public class CameraController : MonoBehaviour
     {
         // Letterbox wider screens to 16:9. At 2560x1080 the ratio is about 2.37, so the viewport
         // is 0.75 wide and starts at x = 0.125. Narrower screens keep the full rect.
-        float screenRatio = ((float)Screen.width) / ((float)Screen.height);
+        float screenRatio = (float)Screen.width / Screen.height;
         float targetRatio = 1280f / 720f;
 
         if (screenRatio > targetRatio)
@@ -110,19 +110,12 @@ public class CameraController : MonoBehaviour
             // Edges are exclusive, so a target exactly on an edge does not match this zone.
             if (_target.position.x > leftX && _target.position.x < rightX && _target.position.y > bottomY && _target.position.y < topY)
             {
-                float right = cameraTrigger.GetComponent<CameraTrigger>().right;
                 // Horizontal extents are counted in steps of 25 units and vertical ones in steps
                 // of 14 units from the trigger's position.
-                _xMax = cameraTrigger.transform.position.x + right * 25;
-
-                float left = cameraTrigger.GetComponent<CameraTrigger>().left;
-                _xMin = cameraTrigger.transform.position.x - left * 25;
-
-                float up = cameraTrigger.GetComponent<CameraTrigger>().up;
-                _yMax = cameraTrigger.transform.position.y + up * 14;
-
-                float down = cameraTrigger.GetComponent<CameraTrigger>().down;
-                _yMin = cameraTrigger.transform.position.y - down * 14;
+                _xMax = cameraTrigger.transform.position.x + cameraTrigger.right * 25;
+                _xMin = cameraTrigger.transform.position.x - cameraTrigger.left * 25;
+                _yMax = cameraTrigger.transform.position.y + cameraTrigger.up * 14;
+                _yMin = cameraTrigger.transform.position.y - cameraTrigger.down * 14;
 
                 break;
             }

@@ -45,7 +45,7 @@ public class Damager : OverlapArea2D {
         // Clearing invulnerability first lets this hit land through it.
         if (ignoreInvincibility)
         {
-            unit.GetComponent<Unit>().InvulnerableFalse();
+            unit.InvulnerableFalse();
         }
 
         unit.Damage(damage);

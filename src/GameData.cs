@@ -17,8 +17,6 @@ public class GameData : MonoBehaviour
             stageInfos = new StageInfo[allStageInfoNum]
         };
 
-        string str;
-
         for (int i = 0; i < allStageInfoNum; i++)
         {
 
@@ -91,7 +89,6 @@ public class GameData : MonoBehaviour
         // Application.dataPath, unlike persistentDataPath in CreateText.
         CreateText.CreateDirectory(Application.dataPath + "/Resources/Data");
         string fileName = Application.dataPath + "/Resources/Data/AllStageInfo.json";
-        str = JsonUtility.ToJson(allStageInfo);
-        CreateText.WriteText(fileName, str);
+        CreateText.WriteText(fileName, JsonUtility.ToJson(allStageInfo));
     }
 }

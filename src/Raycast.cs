@@ -39,12 +39,9 @@ public static class Raycast
 
             // Radians for 10 degrees per step, so step 9 is 90 degrees and points straight up.
             float angleRadsToCheck = 0.17453294f * angleToCheck;
-            float DirectionY = Mathf.Sin(angleRadsToCheck);
-            float DirectionX = Mathf.Cos(angleRadsToCheck);
-
             Vector2 rayDirection;
-            rayDirection.x = DirectionX;
-            rayDirection.y = DirectionY;
+            rayDirection.x = Mathf.Cos(angleRadsToCheck);
+            rayDirection.y = Mathf.Sin(angleRadsToCheck);
 
             RaycastHit2D hit = SetRaycast(rayOriginPoint, rayDirection, Distance, TargetLayerMask, color, true);
 

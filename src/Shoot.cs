@@ -41,7 +41,7 @@ public class Shoot : MonoBehaviour
 
         if (type == Gun.ShootAngleType.ShootAngle)
         {
-            if (isFacingRight == true)
+            if (isFacingRight)
             {
                 angle = shootAngle;
             }

@@ -14,7 +14,7 @@ public class TTCheckPoint : TilemapTrigger
 
 		GameObject.Find("LevelManager").GetComponent<LevelManager>().TipsAction();
 
-		Transform pt = transform.parent.transform;
+		Transform pt = transform.parent;
 
 		// Stored relative to the parent, so it stays valid wherever that section was spawned.
 		TempData.SetCheckPoint(ID,transform.position.x - pt.position.x,transform.position.y - pt.position.y);

@@ -223,8 +223,7 @@ public class Unit : MonoBehaviour {
 			}
 		}
 
-		GameObject go;
-		go = GameObject.FindGameObjectWithTag(tag);
+		GameObject go = GameObject.FindGameObjectWithTag(tag);
 		PlayerControl pc = go.GetComponent<PlayerControl>();
 		pc.BeTheWorld();
 		StartCoroutine(TheWorldEnd(go));
