@@ -45,8 +45,8 @@ public class AIDeath13 : AI
 			attackTimer[1] = attackSpeed[1];
 			// Clouds alternate between the two cloud shoot points, one per timer 1 cycle, only in
 			// phase 3.
-			if (death13CloudPointLeft) Instantiate(death13Cloud, cloudShootPoint[0].position, Quaternion.Euler(0, 0, 0));
-			else Instantiate(death13Cloud, cloudShootPoint[1].position, Quaternion.Euler(0, 0, 0));
+			if (death13CloudPointLeft) Instantiate(death13Cloud, cloudShootPoint[0].position, Quaternion.identity);
+			else Instantiate(death13Cloud, cloudShootPoint[1].position, Quaternion.identity);
 			death13CloudPointLeft = !death13CloudPointLeft;
 		}
 	}
@@ -118,7 +118,7 @@ public class AIDeath13 : AI
 				{
 					case 1:
 						state2Step++;
-						flyingBullet0 = Instantiate(bullet0, transform.position, Quaternion.Euler(0, 0, 0));
+						flyingBullet0 = Instantiate(bullet0, transform.position, Quaternion.identity);
 						flyingBullet0.GetComponent<BulletStep>().vector2s[0] = new Vector2(AlertTarget.transform.position.x, AlertTarget.transform.position.y);
 						// The bullet's second waypoint takes x from point 4 but y from point 1.
 						flyingBullet0.GetComponent<BulletStep>().vector2s[1] = new Vector2(state2Points[4].transform.position.x, state2Points[1].transform.position.y);
@@ -133,7 +133,7 @@ public class AIDeath13 : AI
 						break;
 					case 4:
 						state2Step++;
-						flyingBullet0 = Instantiate(bullet0, transform.position, Quaternion.Euler(0, 0, 0));
+						flyingBullet0 = Instantiate(bullet0, transform.position, Quaternion.identity);
 						flyingBullet0.GetComponent<BulletStep>().vector2s[0] = new Vector2(AlertTarget.transform.position.x, AlertTarget.transform.position.y);
 						flyingBullet0.GetComponent<BulletStep>().vector2s[1] = new Vector2(state2Points[1].transform.position.x, state2Points[1].transform.position.y);
 						flyingBullet0.GetComponent<BulletStep>().Action = true;

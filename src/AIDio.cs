@@ -8,7 +8,7 @@ public class AIDio : AI
 {
     [Header("Dio")]
     public GameObject Spell2Effect;
-    private Vector2 v2 = new Vector2(0, 0);
+    private Vector2 v2 = Vector2.zero;
 	private bool moving = false;
 	private bool Spell2;
 	private int Spell2Step;

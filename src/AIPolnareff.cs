@@ -18,7 +18,7 @@ public class AIPolnareff : AI
     /// Dash destination set by MoveStart. It stays at the origin until MoveStart first runs, and
     /// AutoDecision faces it when choosing to move.
     /// </summary>
-    Vector2 v2 = new Vector2(0f, 0f);    
+    Vector2 v2 = Vector2.zero;
 
     public override void Awake()
     {

@@ -36,8 +36,7 @@ public class LevelManager : MonoBehaviour {
 		// after the delay.
 		int index = TempData.GetCheckPointID();
 
-		Vector2 stv2 = new Vector2(0f, 0f);
-		SetupTilemap(index, stv2);
+		SetupTilemap(index, Vector2.zero);
 
 		StartCoroutine(InitLevel2(1f));
 	}

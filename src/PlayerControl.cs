@@ -178,7 +178,7 @@ public class PlayerControl : Unit
     public void ControlFlase()
     {
         control = false;
-        body2D.velocity = new Vector2(0f, 0f);
+        body2D.velocity = Vector2.zero;
         Move(0);
     }
 
@@ -189,7 +189,7 @@ public class PlayerControl : Unit
     public void BeTheWorld()
     {
         control = false;
-        body2D.velocity = new Vector2(0f, 0f);
+        body2D.velocity = Vector2.zero;
         Move(0);
         body2D.bodyType = RigidbodyType2D.Kinematic;
         animator.speed = 0;

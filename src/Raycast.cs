@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class RaycastList
 {
-    public Vector2 RaycastOriginOffset = new Vector2(0f, 0f);
+    public Vector2 RaycastOriginOffset = Vector2.zero;
     public int InitAngle;           // Start angle to fire raycast
     public int RaycastAccurate;     // The vaule of the accuracy of the Ray projection.
     public float Distance;          // Shooting Range

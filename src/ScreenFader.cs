@@ -15,18 +15,17 @@ public class ScreenFader : MonoBehaviour
         {
             Fader.gameObject.SetActive(true);
             //黑
-            Color c = new Color(0f, 0f, 0f, 1f);
-            Fader.color = c;
+            Fader.color = Color.black;
 
             if (state)
             {
                 //再白
-                StartCoroutine(FadeImage(Fader, duration, new Color(1f, 1f, 1f, 1f)));
+                StartCoroutine(FadeImage(Fader, duration, Color.white));
             }
             else
             {
                 //白->黑
-                StartCoroutine(FadeImage(Fader, duration, new Color(0, 0, 0, 0)));
+                StartCoroutine(FadeImage(Fader, duration, Color.clear));
             }
 
         }

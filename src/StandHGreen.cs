@@ -38,11 +38,11 @@ public class StandHGreen : PlayerStand
     {
         Vector2 camerPosition = GameObject.FindGameObjectWithTag("MainCamera").transform.position;
 
-        Instantiate(HGreenSpellWeb, camerPosition, Quaternion.Euler(new Vector3(0, 0, 0)));
+        Instantiate(HGreenSpellWeb, camerPosition, Quaternion.identity);
 
         Vector2 SpellArtisticPosition = new Vector2(camerPosition.x + 9, camerPosition.y);
 
-        Instantiate(HGreenSpellArtistic, SpellArtisticPosition, Quaternion.Euler(new Vector3(0, 0, 0)));
+        Instantiate(HGreenSpellArtistic, SpellArtisticPosition, Quaternion.identity);
     }
 
     /// <summary>

@@ -191,7 +191,7 @@ public class Unit : MonoBehaviour {
 
 		// Velocity is only reset on non-static bodies.
 		if (body2D != null && body2D.bodyType != RigidbodyType2D.Static) {
-			body2D.velocity = new Vector2(0,0);
+			body2D.velocity = Vector2.zero;
 		}
 	}
 
