@@ -18,19 +18,19 @@ public class UISlider : MonoBehaviour
         if (bossHpSlider)
         {
             //decide which position
-            int num = value / 32;
+            int fullBars = value / 32;
 
             //change slider bg picture
-            bg.gameObject.GetComponent<Image>().sprite = sliderSprites[num];
+            bg.gameObject.GetComponent<Image>().sprite = sliderSprites[fullBars];
 
             //sizeDelta depend on picture size * 2
             bg.sizeDelta = new Vector2(bg.sizeDelta.x, 64);
 
             //change slider fill picture
-            fill.gameObject.GetComponent<Image>().sprite = sliderSprites[num + 1];
+            fill.gameObject.GetComponent<Image>().sprite = sliderSprites[fullBars + 1];
 
             //transform current hp to real value
-            int hpVaule = value - (32 * num);
+            int hpVaule = value - (32 * fullBars);
             fill.sizeDelta = new Vector2(bg.sizeDelta.x, hpVaule * 2);
         }
         else
