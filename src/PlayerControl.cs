@@ -199,10 +199,10 @@ public class PlayerControl : Unit
     {
         ControlFlase();
 
-        StartCoroutine(INTERNAL_OnDamage(controlTrue));
+        StartCoroutine(RestoreControlAfter(controlTrue));
     }
 
-    IEnumerator INTERNAL_OnDamage(float delay)
+    IEnumerator RestoreControlAfter(float delay)
     {
         yield return new WaitForSeconds(delay);
 

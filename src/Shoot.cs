@@ -112,18 +112,18 @@ public class Shoot : MonoBehaviour
             }
         }
 
-        Rigidbody2D Bullet_Ins = Instantiate(guns[gun].Bullet, guns[gun].ShootPoint.position, Quaternion.Euler(new Vector3(0, rotationY, rotationZ)));
+        Rigidbody2D bullet = Instantiate(guns[gun].Bullet, guns[gun].ShootPoint.position, Quaternion.Euler(new Vector3(0, rotationY, rotationZ)));
 
-        float radian = IntToPI(angle);
+        float radian = IntToRadian(angle);
 
         // Velocity is Speed along the angle, with 0 degrees pointing right.
         float x = Mathf.Cos(radian) * guns[gun].Speed;
         float y = Mathf.Sin(radian) * guns[gun].Speed;
 
-        Bullet_Ins.velocity = new Vector2(x, y); 
+        bullet.velocity = new Vector2(x, y); 
     }
 
-    float IntToPI(int shootAngle)
+    float IntToRadian(int shootAngle)
     {
         return (shootAngle / 180f) * Mathf.PI;
     }

@@ -36,11 +36,11 @@ public class StandHGreen : PlayerStand
     /// </summary>
     public void AnimSpell()
     {
-        Vector2 camerPosition = GameObject.FindGameObjectWithTag("MainCamera").transform.position;
+        Vector2 cameraPosition = GameObject.FindGameObjectWithTag("MainCamera").transform.position;
 
-        Instantiate(HGreenSpellWeb, camerPosition, Quaternion.identity);
+        Instantiate(HGreenSpellWeb, cameraPosition, Quaternion.identity);
 
-        Vector2 SpellArtisticPosition = new Vector2(camerPosition.x + 9, camerPosition.y);
+        Vector2 SpellArtisticPosition = new Vector2(cameraPosition.x + 9, cameraPosition.y);
 
         Instantiate(HGreenSpellArtistic, SpellArtisticPosition, Quaternion.identity);
     }

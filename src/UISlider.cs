@@ -30,8 +30,8 @@ public class UISlider : MonoBehaviour
             fill.gameObject.GetComponent<Image>().sprite = sliderSprites[fullBars + 1];
 
             //transform current hp to real value
-            int hpVaule = value - (32 * fullBars);
-            fill.sizeDelta = new Vector2(bg.sizeDelta.x, hpVaule * 2);
+            int hpValue = value - (32 * fullBars);
+            fill.sizeDelta = new Vector2(bg.sizeDelta.x, hpValue * 2);
         }
         else
         {
