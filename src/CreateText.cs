@@ -4,7 +4,7 @@ using UnityEngine;
 public static class CreateText
 {
 
-    static void PlayerData(PlayerData gameData)
+    static void PlayerData(PlayerData playerData)
     {
 
         //創建文件夾
@@ -13,7 +13,7 @@ public static class CreateText
         //創建存檔
         string fileName = Application.persistentDataPath + "/Data/PlayerData.json";
 
-        string serializedString = JsonUtility.ToJson(gameData);
+        string serializedString = JsonUtility.ToJson(playerData);
 
         WriteText(fileName, serializedString);
     }
@@ -21,9 +21,9 @@ public static class CreateText
     public static void NewGameData()
     {
         // A new save has gold 0 and two stage flags, both false.
-        bool[] sc = new bool[2];
+        bool[] stageCleared = new bool[2];
 
-        PlayerData(new PlayerData(0, sc));
+        PlayerData(new PlayerData(0, stageCleared));
     }
 
     public static void CreateDirectory(string fileName)

@@ -25,9 +25,9 @@ public class Shoot : MonoBehaviour
 
         for (int j = 0; j < guns[gun].RaycastAccurate; j++)
         {
-            int final_angle = angle + j * guns[gun].AngleDistance;
+            int finalAngle = angle + j * guns[gun].AngleDistance;
 
-            StartCoroutine(ContinuousFire(gun, final_angle));
+            StartCoroutine(ContinuousFire(gun, finalAngle));
         }
     }
 

@@ -14,9 +14,9 @@ public class TTCheckPoint : TilemapTrigger
 
 		GameObject.Find("LevelManager").GetComponent<LevelManager>().TipsAction();
 
-		Transform pt = transform.parent;
+		Transform parent = transform.parent;
 
 		// Stored relative to the parent, so it stays valid wherever that section was spawned.
-		TempData.SetCheckPoint(ID,transform.position.x - pt.position.x,transform.position.y - pt.position.y);
+		TempData.SetCheckPoint(ID,transform.position.x - parent.position.x,transform.position.y - parent.position.y);
 	}
 }
