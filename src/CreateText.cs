@@ -26,14 +26,14 @@ public static class CreateText
         PlayerData(new PlayerData(0, stageCleared));
     }
 
-    public static void CreateDirectory(string fileName)
+    public static void CreateDirectory(string path)
     {
         //文件夾存在 返回
-        if (Directory.Exists(fileName))
+        if (Directory.Exists(path))
         {
             return;
         }
-        Directory.CreateDirectory(fileName);
+        Directory.CreateDirectory(path);
     }
 
     public static void WriteText(string fileName, string serializedString)

@@ -42,16 +42,16 @@ public class FollowCamera: MonoBehaviour
         float leftX = transform.position.x + offsetX - (sizeX / 2);
         float rightX = transform.position.x + offsetX + (sizeX / 2);
 
-        Transform cameraPosition = _cameraController.transform;
+        Transform cameraTransform = _cameraController.transform;
 
-        if (cameraPosition.position.x > leftX && cameraPosition.position.x < rightX && cameraPosition.position.y > bottomY && cameraPosition.position.y < topY)
+        if (cameraTransform.position.x > leftX && cameraTransform.position.x < rightX && cameraTransform.position.y > bottomY && cameraTransform.position.y < topY)
         {
             // 0 at the box's left edge and 1 at its right. Halfway gives 0.5, so the offset is
             // midway between _xLeft and _xRight.
-            float percent = (cameraPosition.position.x - leftX) / sizeX;
+            float percent = (cameraTransform.position.x - leftX) / sizeX;
             for (int i = 0; i < backgroundParallaxes.Length; i++)
             {
-                float posX = cameraPosition.position.x + backgroundParallaxes[i]._xLeft + ((backgroundParallaxes[i]._xRight - backgroundParallaxes[i]._xLeft) * percent);
+                float posX = cameraTransform.position.x + backgroundParallaxes[i]._xLeft + ((backgroundParallaxes[i]._xRight - backgroundParallaxes[i]._xLeft) * percent);
 
                 // Same 1/16 grid as the camera, so layers and camera stay pixel-aligned.
                 posX = Mathf.Round(posX * 16f) / 16f;

@@ -14,12 +14,12 @@ public class SpriteFlicker : MonoBehaviour
         float flickerStop = Time.time + flickerDuration;
 
         //get default Material 
-        Material whiteDefault = Resources.Load<Material>("Material/White");
+        Material whiteMaterial = Resources.Load<Material>("Material/White");
         Material materialDefault = Resources.Load<Material>("Material/Default");
         while (Time.time < flickerStop)
         {
             //set white
-            spriteRenderer.material = whiteDefault;
+            spriteRenderer.material = whiteMaterial;
             yield return new WaitForSeconds(0.05f);
 
             //set metal
@@ -38,11 +38,11 @@ public class SpriteFlicker : MonoBehaviour
         float flickerStop = Time.time + flickerDuration;
 
         //get default Material
-        Material whiteDefault = Resources.Load<Material>("Material/White");
+        Material whiteMaterial = Resources.Load<Material>("Material/White");
         Material materialDefault = Resources.Load<Material>("Material/Default");
         while (Time.time < flickerStop)
         {
-            tilemapRenderer.material = whiteDefault;
+            tilemapRenderer.material = whiteMaterial;
 
             yield return new WaitForSeconds(0.05f);
 
