@@ -154,11 +154,11 @@ public class AI : Unit
 
 		// Integer Random.Range excludes the upper bound, so each slot is equally likely. A null
 		// slot drops nothing, and the array must not be empty.
-		GameObject _tempItem = itemArray[Random.Range(0, itemArray.Length)];
+		GameObject droppedItem = itemArray[Random.Range(0, itemArray.Length)];
 
-		if (_tempItem != null)
+		if (droppedItem != null)
 		{
-			Instantiate(_tempItem, gameObject.transform.position, Quaternion.identity);
+			Instantiate(droppedItem, gameObject.transform.position, Quaternion.identity);
 		}
 	}
 

@@ -65,8 +65,8 @@ public class AIAvdol : AI
 				SetTriggerAttack();
 
 				// The attack steps 2 units forward.
-				float _x = isFacingRight ? transform.position.x + 2 : transform.position.x - 2;
-				attackV2 = new Vector2(_x, gameObject.transform.position.y);
+				float targetX = isFacingRight ? transform.position.x + 2 : transform.position.x - 2;
+				attackV2 = new Vector2(targetX, gameObject.transform.position.y);
 				LookAtVector2(attackV2);
 				attackMove = true;
 				state = 2;
@@ -75,16 +75,16 @@ public class AIAvdol : AI
 			{
 				// Peak is 5 forward and 6 up, and landing is 10 forward at the same height: from x
 				// 0 facing right, peak (5, y+6), land (10, y).
-				float _x = isFacingRight ? transform.position.x + 5 : transform.position.x - 5;
-				jumpAttackV2 = new Vector2(_x, gameObject.transform.position.y + 6);
+				float targetX = isFacingRight ? transform.position.x + 5 : transform.position.x - 5;
+				jumpAttackV2 = new Vector2(targetX, gameObject.transform.position.y + 6);
 
 
-				_x = isFacingRight ? transform.position.x + 10 : transform.position.x - 10;
-				jumpAttackLandV2 = new Vector2(_x, gameObject.transform.position.y);
+				targetX = isFacingRight ? transform.position.x + 10 : transform.position.x - 10;
+				jumpAttackLandV2 = new Vector2(targetX, gameObject.transform.position.y);
 
 				// A landing outside the arena skips the jump, but the cycle still returns to
 				// shooting.
-				if (_x < EdgePoint[0].transform.position.x || _x > EdgePoint[1].transform.position.x)
+				if (targetX < EdgePoint[0].transform.position.x || targetX > EdgePoint[1].transform.position.x)
 				{
 					state = 0;
 				}

@@ -135,8 +135,8 @@ public class AIPolnareff : AI
         moving = true;
 
         // The dash effect spawns half a unit below the pivot.
-        Vector2 v = new Vector2(transform.position.x, transform.position.y - 0.5f);
-        Instantiate(DashEffect, v, transform.rotation);
+        Vector2 effectPosition = new Vector2(transform.position.x, transform.position.y - 0.5f);
+        Instantiate(DashEffect, effectPosition, transform.rotation);
     }
 
     /// <summary>

@@ -36,11 +36,11 @@ public class Destroyer : OverlapArea2D {
     {
         if (DestroyEffect != null)
         {
-            GameObject DestroyEffect_obj = Instantiate(DestroyEffect, transform.position, transform.rotation);
+            GameObject effect = Instantiate(DestroyEffect, transform.position, transform.rotation);
             // The effect takes the same parent and scale, so it matches a flipped or resized
             // bullet.
-            DestroyEffect_obj.transform.parent = transform.parent;
-            DestroyEffect_obj.transform.localScale = transform.localScale;
+            effect.transform.parent = transform.parent;
+            effect.transform.localScale = transform.localScale;
         }
 
         if (DestroySfx != null)

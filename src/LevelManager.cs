@@ -48,9 +48,9 @@ public class LevelManager : MonoBehaviour {
 		yield return new WaitForSeconds(delay);	// wait for Start() from TilemapManager
 		float x = TempData.GetCheckPointX();
 		float y = TempData.GetCheckPointY();
-		Vector2 stv2 = new Vector2(x, y);
+		Vector2 respawnPoint = new Vector2(x, y);
 
-		MakePlayer(stv2);
+		MakePlayer(respawnPoint);
 		// The camera looks for the hero only after MakePlayer, so this order must stay.
 		cameraController.FindHero();
 	}
@@ -65,8 +65,8 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	// spawn tilemap
-	public void SetupTilemap(int ID, Vector2 stv2) {
-		tilemapManager.SetupTilemap(ID, stv2);
+	public void SetupTilemap(int ID, Vector2 position) {
+		tilemapManager.SetupTilemap(ID, position);
 		cameraController.UpdateCameraTrigger();
 	}
 

@@ -9,12 +9,12 @@ public class TilemapManager : MonoBehaviour
 	/// <summary>
 	/// Only the previous and current sections are tracked. Each spawn shifts current into previous.
 	/// </summary>
-	public void SetupTilemap(int id , Vector2 vector2)
+	public void SetupTilemap(int id , Vector2 position)
 	{
-		GameObject _tempTilemap = Instantiate(Tilemaps[id], vector2, Quaternion.identity);
+		GameObject newTilemap = Instantiate(Tilemaps[id], position, Quaternion.identity);
 
 		preTilemap = currTilemap;
-		currTilemap = _tempTilemap;
+		currTilemap = newTilemap;
 	}
 
 	public void UninstallTilemap()
