@@ -9,10 +9,10 @@ public class TTSetupTilemap : TilemapTrigger
 	{
 		// Offset v2 is from the grandparent: v2 (20,0) with the grandparent at (40,5) spawns at
 		// (60,5).
-		GameObject parent= gameObject.transform.parent.parent.gameObject;
+		GameObject grandparent= gameObject.transform.parent.parent.gameObject;
 
-		Vector2 _v2 = new Vector2(v2.x + parent.transform.position.x, v2.y + parent.transform.position.y);
+		Vector2 position = new Vector2(v2.x + grandparent.transform.position.x, v2.y + grandparent.transform.position.y);
 
-		GameObject.Find("LevelManager").GetComponent<LevelManager>().SetupTilemap(ID, _v2);
+		GameObject.Find("LevelManager").GetComponent<LevelManager>().SetupTilemap(ID, position);
 	}
 }
