@@ -64,7 +64,7 @@ public class Shoot : MonoBehaviour
     /// </summary>
     IEnumerator ContinuousFire(int gun, int angle)
     {
-        GunM(gun, angle);
+        FireBullet(gun, angle);
 
         if (guns[gun].NumberOfBullet > 1)
         {
@@ -72,12 +72,12 @@ public class Shoot : MonoBehaviour
             {
                 yield return new WaitForSeconds(guns[gun].DistanceOfBullet);
 
-                GunM(gun, angle);
+                FireBullet(gun, angle);
             }
         }
     }
 
-    public void GunM(int gun, int angle)
+    public void FireBullet(int gun, int angle)
     {
         if (guns[gun].BulletAudio != null)
         {
