@@ -8,7 +8,7 @@ public class AIDio : AI
 {
     [Header("Dio")]
     public GameObject Spell2Effect;
-    private Vector2 v2 = Vector2.zero;
+    private Vector2 targetPosition = Vector2.zero;
 	private bool moving = false;
 	private bool Spell2;
 	private int Spell2Step;
@@ -50,8 +50,8 @@ public class AIDio : AI
 		else if (DistanceX(AlertTarget.transform.position) > 5 && DistanceY(AlertTarget.transform.position) < 2)
 		{
 			SetTriggerMove();
-			v2 = new Vector2(AlertTarget.transform.position.x, gameObject.transform.position.y);
-			LookAtVector2(v2);
+			targetPosition = new Vector2(AlertTarget.transform.position.x, gameObject.transform.position.y);
+			LookAtVector2(targetPosition);
 			moving = true;
 		}
 		else if (DistanceX(AlertTarget.transform.position) < 5 && DistanceY(AlertTarget.transform.position) < 2)
@@ -100,8 +100,8 @@ public class AIDio : AI
 		}
 		else if (moving)
 		{
-			MoveTowardsVector2(v2, 1f);
-			if (DistanceXY(v2) == 0)
+			MoveTowardsVector2(targetPosition, 1f);
+			if (DistanceXY(targetPosition) == 0)
 			{
 				SetTriggerIdle();
 				moving = false;

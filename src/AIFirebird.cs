@@ -7,7 +7,7 @@ public class AIFirebird : AI
 {
 	[Header("Firebird")]
 	public GameObject[] EdgePoint;
-	private Vector2 v2;
+	private Vector2 targetPosition;
 	private bool moving = false;
 	private int fireRingStep = 0;
 	private float movSpd = 1;
@@ -45,14 +45,14 @@ public class AIFirebird : AI
 			}
 			else if (fireRingStep == 2)
 			{
-				MoveTowardsVector2(v2, movSpd);
-				if (DistanceXY(v2) == 0)
+				MoveTowardsVector2(targetPosition, movSpd);
+				if (DistanceXY(targetPosition) == 0)
 				{
 					moving = false;
 					// Position relative to edge 4, the centre reference, picks which side to sweep
 					// toward.
-					if (gameObject.transform.position.x > EdgePoint[4].transform.position.x) v2 = EdgePoint[2].transform.position;
-					else v2 = EdgePoint[1].transform.position;
+					if (gameObject.transform.position.x > EdgePoint[4].transform.position.x) targetPosition = EdgePoint[2].transform.position;
+					else targetPosition = EdgePoint[1].transform.position;
 					// The sweep leg moves at double speed; it is reset to 1 afterwards.
 					movSpd = 2.0f;
 					SetTriggerMove();
@@ -61,12 +61,12 @@ public class AIFirebird : AI
 			}
 			else if (fireRingStep == 3)
 			{
-				MoveTowardsVector2(v2, movSpd);
-				if (DistanceXY(v2) == 0)
+				MoveTowardsVector2(targetPosition, movSpd);
+				if (DistanceXY(targetPosition) == 0)
 				{
 					LookAtTarget(EdgePoint[4]);
-					if (gameObject.transform.position.x > EdgePoint[4].transform.position.x) v2 = EdgePoint[0].transform.position;
-					else v2 = EdgePoint[3].transform.position;
+					if (gameObject.transform.position.x > EdgePoint[4].transform.position.x) targetPosition = EdgePoint[0].transform.position;
+					else targetPosition = EdgePoint[3].transform.position;
 					movSpd = 1.0f;
 					SetTriggerIdle();
 					fireRingStep = 4;
@@ -74,8 +74,8 @@ public class AIFirebird : AI
 			}
 			else if (fireRingStep == 4)
 			{
-				MoveTowardsVector2(v2, movSpd);
-				if (DistanceXY(v2) == 0)
+				MoveTowardsVector2(targetPosition, movSpd);
+				if (DistanceXY(targetPosition) == 0)
 				{
 					moving = false;
 					fireRingStep = 1;
@@ -93,8 +93,8 @@ public class AIFirebird : AI
 	/// </summary>
 	private void ShootEnd()
 	{
-		if (gameObject.transform.position.x > EdgePoint[4].transform.position.x) v2 = EdgePoint[1].transform.position;
-		else v2 = EdgePoint[2].transform.position;
+		if (gameObject.transform.position.x > EdgePoint[4].transform.position.x) targetPosition = EdgePoint[1].transform.position;
+		else targetPosition = EdgePoint[2].transform.position;
 		movSpd = 1.0f;
 		moving = true;
 		fireRingStep = 2;

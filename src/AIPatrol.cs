@@ -4,7 +4,7 @@ public class AIPatrol : AI
 {
 	[Header("AIPatrol")]
 	public Vector2 PatrolV2;
-	protected Vector2 v2;
+	protected Vector2 targetPosition;
 	protected bool moveToA = true;
 	protected bool moving;
 	public Vector2 FacingV2;
@@ -13,7 +13,7 @@ public class AIPatrol : AI
 	{
 		base.Awake();
 		GetInitPosition();
-		v2 = initPosition;
+		targetPosition = initPosition;
 	}
 	/// <summary>
 	/// Steps back and forth by PatrolV2 from each arrival point, plus FacingV2 in the facing
@@ -21,18 +21,18 @@ public class AIPatrol : AI
 	/// </summary>
 	protected void Patrol(bool turn)
 	{
-		MoveTowardsVector2(v2, 1f);
-		if (DistanceXY(v2) == 0)
+		MoveTowardsVector2(targetPosition, 1f);
+		if (DistanceXY(targetPosition) == 0)
 		{
 			int multi = moveToA ? 1 : -1;
-			v2 = new Vector2(transform.position.x + multi * PatrolV2.x, transform.position.y + multi * PatrolV2.y);
+			targetPosition = new Vector2(transform.position.x + multi * PatrolV2.x, transform.position.y + multi * PatrolV2.y);
 			if (FacingV2.x != 0 || FacingV2.y != 0)
 			{
 				int faceDir = isFacingRight ? 1 : -1;
-				v2 = new Vector2(transform.position.x + multi * PatrolV2.x + faceDir * FacingV2.x, transform.position.y + multi * PatrolV2.y + faceDir * FacingV2.y);
+				targetPosition = new Vector2(transform.position.x + multi * PatrolV2.x + faceDir * FacingV2.x, transform.position.y + multi * PatrolV2.y + faceDir * FacingV2.y);
 			}
 			// turn false keeps the facing fixed while moving.
-			if (turn) LookAtVector2(v2);
+			if (turn) LookAtVector2(targetPosition);
 			moveToA = !moveToA;
 		}
 	}

@@ -15,7 +15,7 @@ public class AIPatrolKoukerQ : AIPatrol
 		if (Faller && !isFalling && DistanceX(AlertTarget.transform.position) < 2 && AlertTarget.transform.position.y - transform.position.y < 0 && AlertTarget.transform.position.y - transform.position.y > -10)
 		{
 			SetTriggerAttack();
-			v2 = new Vector2(transform.position.x, transform.position.y - 20.0f);
+			targetPosition = new Vector2(transform.position.x, transform.position.y - 20.0f);
 			isFalling = true;
 		}
 	}
@@ -23,8 +23,8 @@ public class AIPatrolKoukerQ : AIPatrol
 	{
 		if (isFalling)
 		{
-			MoveTowardsVector2(v2, multSpeed);
-			if (DistanceXY(v2) == 0)
+			MoveTowardsVector2(targetPosition, multSpeed);
+			if (DistanceXY(targetPosition) == 0)
 			{
 				isFalling = false;
 				// The falling enemy is destroyed after dropping 20 units.

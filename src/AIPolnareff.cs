@@ -18,7 +18,7 @@ public class AIPolnareff : AI
     /// Dash destination set by MoveStart. It stays at the origin until MoveStart first runs, and
     /// AutoDecision faces it when choosing to move.
     /// </summary>
-    Vector2 v2 = Vector2.zero;
+    Vector2 targetPosition = Vector2.zero;
 
     public override void Awake()
     {
@@ -61,14 +61,14 @@ public class AIPolnareff : AI
         else if (DistanceX(AlertTarget.transform.position) > 5)
         {
             SetTriggerMove();
-            LookAtVector2(v2);
+            LookAtVector2(targetPosition);
         }
         else SetTriggerAttack();
     }
 
     /// <summary>
     /// Checked in priority order, so only one movement runs per frame: the exit path, then the walk
-    /// to the right edge, then the dash to v2.
+    /// to the right edge, then the dash to targetPosition.
     /// </summary>
     public override void DecisionAction()
     {
@@ -100,9 +100,9 @@ public class AIPolnareff : AI
         }
         else if (moving)
         {
-            MoveTowardsVector2(v2, 1);
+            MoveTowardsVector2(targetPosition, 1);
               
-            if (DistanceXY(v2) == 0)
+            if (DistanceXY(targetPosition) == 0)
             {
                 SetTriggerIdle();
 
@@ -130,7 +130,7 @@ public class AIPolnareff : AI
         }
 
         dashX = Mathf.Clamp(dashX, EdgePoint[0].transform.position.x, EdgePoint[1].transform.position.x);
-        v2 = new Vector2(dashX, transform.position.y);
+        targetPosition = new Vector2(dashX, transform.position.y);
 
         moving = true;
 
