@@ -168,14 +168,14 @@ public class AI : Unit
 		transform.position = Vector2.MoveTowards(transform.position, vector2, Time.deltaTime * moveSpeed * mult);
 	}
 
-	protected void LookAtVector2(Vector2 v2)
+	protected void LookAtVector2(Vector2 vector2)
 	{
 		// An equal x counts as facing right.
-		if (v2.x >= transform.position.x)
+		if (vector2.x >= transform.position.x)
 		{
 			isFacingRight = true;
 		}
-		else if (v2.x <= transform.position.x)
+		else if (vector2.x <= transform.position.x)
 		{
 			isFacingRight = false;
 		}
